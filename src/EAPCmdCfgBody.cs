@@ -16,7 +16,8 @@ namespace EAPCADCmdInvokeHelper
             EAPCmdCfgBody _result = new EAPCmdCfgBody();
             // The cast throws if the property holds a non-object value; a missing property yields
             // a wrapper around null rather than a null result.
-            _result.m_jsonObject = (JObject)m_jsonObject[_property];
+            // It wraps a copy, so that a caller's changes don't stick to this object.
+            _result.m_jsonObject = (JObject)m_jsonObject[_property]?.DeepClone();
             return _result;
         }
         public List<EAPCmdCfgBody> GetCmdCfgObjectListValue(string _property)

@@ -1,4 +1,6 @@
 using EAPCADCmdInvokeHelper;
+using System;
+using System.IO;
 using Xunit;
 
 namespace EAPCADCmdInvokeHelper.Tests
@@ -6,6 +8,31 @@ namespace EAPCADCmdInvokeHelper.Tests
     public class EAPCmdInvokerTests
     {
         private EAPCmdInvoker m_invoker = new EAPCmdInvoker("Test", true);
+
+        [Fact]
+        public void ReadsCommandSetOnceFromCfgFolder()
+        {
+            string _folder = Path.Combine(AppContext.BaseDirectory, "Cfg", "Once");
+            Directory.CreateDirectory(_folder);
+            File.Copy(Path.Combine(AppContext.BaseDirectory, "Cfg", "Test", "Command.json"), Path.Combine(_folder, "Command.json"), true);
+            EAPCmdInvoker _invoker = new EAPCmdInvoker("Once", false);
+            Directory.Delete(_folder, true);
+            Assert.Equal("init=0 {\"name\":\"cfg\",\"size\":1}", _invoker.Invoke("Echo"));
+        }
+
+        [Fact]
+        public void DllProcedureRunsBetweenInitAndUnInitOnlyWithInitMFC()
+        {
+            Assert.Equal("init=1 {\"name\":\"cfg\",\"size\":1}", m_invoker.Invoke("Echo"));
+            Assert.Equal("init=0 {\"name\":\"cfg\",\"size\":1}", new EAPCmdInvoker("Test", false).Invoke("Echo"));
+        }
+
+        [Fact]
+        public void CallerParametersOverrideAndExtendForThatCallOnly()
+        {
+            Assert.Equal("init=1 {\"name\":\"x\",\"size\":1,\"layer\":\"0\"}", m_invoker.Invoke("Echo", "{\"name\":\"x\",\"layer\":\"0\"}"));
+            Assert.Equal("init=1 {\"name\":\"cfg\",\"size\":1}", m_invoker.Invoke("Echo"));
+        }
 
         [Theory]
         [InlineData("Script")]
@@ -23,6 +50,8 @@ namespace EAPCADCmdInvokeHelper.Tests
         [InlineData("NoBodyName")]
         [InlineData("NoProcedureName")]
         [InlineData("NoLibrary")]
+        [InlineData("NoInit")]
+        [InlineData("NoExport")]
         public void AbsentOrIncompleteCommandsGiveEmptyText(string _commandId)
         {
             Assert.Equal("", m_invoker.Invoke(_commandId));
