@@ -127,18 +127,17 @@ namespace EAPCADCmdInvokeHelper
 
         /// <summary>
         /// The helper program is expected next to this assembly and receives the whole procedure
-        /// JSON as one quoted argument.
+        /// JSON as one argument.
         /// </summary>
         private static bool ExcuteExe(EAPCmdCfgBody _cfgProcedure, ref string _result)
         {
             string _filePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            int _pos = _filePath.LastIndexOf('\\');
-            var _exePath = _filePath.Substring(0, _pos) +"\\SydatoVault.exe";
+            int _pos = _filePath.LastIndexOf(System.IO.Path.DirectorySeparatorChar);
+            var _exePath = _filePath.Substring(0, _pos) + System.IO.Path.DirectorySeparatorChar + "SydatoVault.exe";
             var _cmd = _cfgProcedure.ToJson();
-            // Each quote becomes three quotes so the helper's command-line parsing yields one
-            // literal quote inside the outer quoted argument.
-            _cmd = _cmd.Replace("\"", "\"\"\"");
-            var _process = System.Diagnostics.Process.Start(_exePath,"\""+_cmd+"\"");
+            var _startInfo = new System.Diagnostics.ProcessStartInfo(_exePath);
+            _startInfo.ArgumentList.Add(_cmd);
+            var _process = System.Diagnostics.Process.Start(_startInfo);
             // Blocks until the helper exits; its exit code is ignored and success is always
             // reported.
             _process.WaitForExit();

@@ -1,4 +1,4 @@
-using EAPCADCmdInvokeHelper;
+using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using Xunit;
@@ -32,6 +32,16 @@ namespace EAPCADCmdInvokeHelper.Tests
         {
             Assert.Equal("init=1 {\"name\":\"x\",\"size\":1,\"layer\":\"0\"}", m_invoker.Invoke("Echo", "{\"name\":\"x\",\"layer\":\"0\"}"));
             Assert.Equal("init=1 {\"name\":\"cfg\",\"size\":1}", m_invoker.Invoke("Echo"));
+        }
+
+        [Fact]
+        public void ExeProcedureHandsItsJsonToTheHelperAsOneArgument()
+        {
+            string _argsPath = Path.Combine(AppContext.BaseDirectory, "SydatoVault.args");
+            File.Delete(_argsPath);
+            Assert.Equal("", m_invoker.Invoke("Vault", "{\"mode\":\"check in\"}"));
+            string _expected = "{\"Type\":\"Exe\",\"BodyName\":\"\",\"ProcedureName\":\"\",\"Parameter\":{\"path\":\"C:/Drawings/a b.dwg\",\"mode\":\"check in\"}}";
+            Assert.True(JToken.DeepEquals(JObject.Parse(_expected), JObject.Parse(Assert.Single(File.ReadAllLines(_argsPath)))));
         }
 
         [Theory]
