@@ -64,6 +64,7 @@ namespace EAPCADCmdInvokeHelper
             Delegate_Init _unInitMFCDelegate = (Delegate_Init)DllWrapper.GetFunctionAddress(_libraryAddress, "UnInitCSharp", typeof(Delegate_Init));
             if(_initMFCDelegate == null || _unInitMFCDelegate== null)
             {
+                DllWrapper.ReleaseLibrary(_libraryAddress);
                 return false;
             }
 
@@ -71,6 +72,7 @@ namespace EAPCADCmdInvokeHelper
             Delegate_Excute _delegateExcute = (Delegate_Excute)DllWrapper.GetFunctionAddress(_libraryAddress, _procedureName, typeof(Delegate_Excute));
             if (_delegateExcute == null)
             {
+                DllWrapper.ReleaseLibrary(_libraryAddress);
                 return false;
             }
             string _parameter = _cfgProcedure.GetStringValue("Parameter");
@@ -94,9 +96,9 @@ namespace EAPCADCmdInvokeHelper
             }
             byte[] buf;
 
-            // The returned pointer is read as a UTF-16 string and re-encoded to bytes so they can
-            // be decoded as UTF-8; _resultLen is not used to bound the read.
-            buf = Encoding.Unicode.GetBytes(Marshal.PtrToStringUni(_resultPtr));
+            // The returned pointer is read as NUL-terminated UTF-8 text, a null pointer as "";
+            // _resultLen is not used to bound the read.
+            buf = Encoding.UTF8.GetBytes(FormatChangeHelper.IntPtr2String(_resultPtr) ?? "");
 
             string _s = Encoding.UTF8.GetString(buf);
 
@@ -137,7 +139,7 @@ namespace EAPCADCmdInvokeHelper
             var _cmd = _cfgProcedure.ToJson();
             var _startInfo = new System.Diagnostics.ProcessStartInfo(_exePath);
             _startInfo.ArgumentList.Add(_cmd);
-            var _process = System.Diagnostics.Process.Start(_startInfo);
+            using var _process = System.Diagnostics.Process.Start(_startInfo);
             // Blocks until the helper exits; its exit code is ignored and success is always
             // reported.
             _process.WaitForExit();

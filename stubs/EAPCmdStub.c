@@ -21,8 +21,7 @@ void *UnInitCSharp(void)
 }
 #endif
 
-/* Returns "init=<1 while InitCSharp is in effect, else 0> <parameter>" as NUL-terminated UTF-8,
-   followed by more zero bytes, since the caller reads it as UTF-16 text. */
+/* Returns "init=<1 while InitCSharp is in effect, else 0> <parameter>" as NUL-terminated UTF-8. */
 char *Echo(const char *_parameter, int _parameterLen, int *_resultLen)
 {
     memset(g_result, 0, sizeof(g_result));

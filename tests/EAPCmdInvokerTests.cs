@@ -25,6 +25,7 @@ namespace EAPCADCmdInvokeHelper.Tests
         {
             Assert.Equal("init=1 {\"name\":\"cfg\",\"size\":1}", m_invoker.Invoke("Echo"));
             Assert.Equal("init=0 {\"name\":\"cfg\",\"size\":1}", new EAPCmdInvoker("Test", false).Invoke("Echo"));
+            Assert.Equal("init=1 {\"name\":\"Aمخطط\",\"size\":1}", m_invoker.Invoke("Echo", "{\"name\":\"Aمخطط\"}"));
         }
 
         [Fact]
