@@ -24,8 +24,7 @@ void *UnInitCSharp(void)
 /* Returns "init=<1 while InitCSharp is in effect, else 0> <parameter>" as NUL-terminated UTF-8. */
 char *Echo(const char *_parameter, int _parameterLen, int *_resultLen)
 {
-    memset(g_result, 0, sizeof(g_result));
-    snprintf(g_result, sizeof(g_result) - 3, "init=%d %.*s", g_init, _parameterLen, _parameter);
+    snprintf(g_result, sizeof(g_result), "init=%d %.*s", g_init, _parameterLen, _parameter);
     *_resultLen = (int)strlen(g_result);
     return g_result;
 }

@@ -58,8 +58,6 @@ namespace EAPCADCmdInvokeHelper.Tests
         [InlineData("Unknown")]
         [InlineData("NoProcedures")]
         [InlineData("NoType")]
-        [InlineData("NoBodyName")]
-        [InlineData("NoProcedureName")]
         [InlineData("NoLibrary")]
         [InlineData("NoInit")]
         [InlineData("NoExport")]

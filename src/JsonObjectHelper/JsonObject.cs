@@ -66,7 +66,7 @@ namespace JsonObjectHelper
         {
             foreach (JProperty _property in _other.m_jsonObject.Properties())
             {
-                m_jsonObject[_property.Name] = _property.Value.DeepClone();
+                m_jsonObject[_property.Name] = _property.Value;
             }
         }
         public void SetObjectProperty(string _key, JsonObject _object)
