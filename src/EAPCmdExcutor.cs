@@ -2,7 +2,6 @@ using EAPCADCommonHelper;
 using Newtonsoft.Json.Linq;
 using System;
 using System.Runtime.InteropServices;
-using System.Text;
 
 namespace EAPCADCmdInvokeHelper
 {
@@ -57,7 +56,6 @@ namespace EAPCADCmdInvokeHelper
             IntPtr _libraryAddress = DllWrapper.LoadLibrary(_bodyPath);
             if (_libraryAddress == IntPtr.Zero)
             {
-                uint _errorCode = DllWrapper.GetLastError();
                 return false;
             }
             Delegate_Init _initMFCDelegate = (Delegate_Init)DllWrapper.GetFunctionAddress(_libraryAddress, "InitCSharp", typeof(Delegate_Init));
@@ -88,19 +86,14 @@ namespace EAPCADCmdInvokeHelper
             // The native side receives the parameter as UTF-8 bytes plus an explicit length rather
             // than as a managed string.
             FormatChangeHelper.StringToUtf8(_parameter, ref _parameterPtr, ref _parameterLen);
-            string _origPara = FormatChangeHelper.IntPtr2String(_parameterPtr);
             IntPtr _resultPtr =_delegateExcute(_parameterPtr, _parameterLen, ref _resultLen);
             if (_initMFC)
             {
                 _unInitMFCDelegate();
             }
-            byte[] buf;
-
             // The returned pointer is read as NUL-terminated UTF-8 text, a null pointer as "";
             // _resultLen is not used to bound the read.
-            buf = Encoding.UTF8.GetBytes(FormatChangeHelper.IntPtr2String(_resultPtr) ?? "");
-
-            string _s = Encoding.UTF8.GetString(buf);
+            string _s = FormatChangeHelper.IntPtr2String(_resultPtr) ?? "";
 
             // Anything after the first NUL in the decoded text is dropped; with no NUL the whole
             // text is kept.

@@ -16,10 +16,6 @@ namespace EAPCADCommonHelper
             NativeLibrary.TryLoad(_path, out IntPtr _handle);
             return _handle;
         }
-        public static uint GetLastError()
-        {
-            return (uint)Marshal.GetLastSystemError();
-        }
         /// <summary>
         /// null when the library lacks the export.
         /// </summary>
