@@ -30,7 +30,7 @@ namespace EAPCADCmdInvokeHelper
                 EAPCmdCfgBody _object = new EAPCmdCfgBody();
                 _object.m_jsonObject = (JObject)_value;
                 _result.Add(_object);
-            };
+            }
             return _result;
         }
 

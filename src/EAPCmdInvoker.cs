@@ -39,9 +39,9 @@ namespace EAPCADCmdInvokeHelper
             {
                 return "";
             }
-            List<EAPCmdCfgBody> _Procedures = _commandCfg.GetCmdCfgObjectListValue("Procedures");
+            List<EAPCmdCfgBody> _procedures = _commandCfg.GetCmdCfgObjectListValue("Procedures");
             string _result = "";
-            foreach (EAPCmdCfgBody _procedure in _Procedures)
+            foreach (EAPCmdCfgBody _procedure in _procedures)
             {
                 // Caller parameters are merged over the configured "Parameter" object, so keys
                 // supplied by the caller override or extend the configured ones.
