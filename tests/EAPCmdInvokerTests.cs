@@ -1,4 +1,3 @@
-using Newtonsoft.Json.Linq;
 using System;
 using System.IO;
 using Xunit;
@@ -42,7 +41,7 @@ namespace EAPCADCmdInvokeHelper.Tests
             File.Delete(_argsPath);
             Assert.Equal("", m_invoker.Invoke("Vault", "{\"mode\":\"check in\"}"));
             string _expected = "{\"Type\":\"Exe\",\"BodyName\":\"\",\"ProcedureName\":\"\",\"Parameter\":{\"path\":\"C:/Drawings/a b.dwg\",\"mode\":\"check in\"}}";
-            Assert.True(JToken.DeepEquals(JObject.Parse(_expected), JObject.Parse(Assert.Single(File.ReadAllLines(_argsPath)))));
+            Assert.Equal(_expected, Assert.Single(File.ReadAllLines(_argsPath)));
         }
 
         [Theory]

@@ -28,7 +28,7 @@ namespace EAPCADCommonHelper
                 string _path = Path.Combine(_folder, _fileName);
                 if (File.Exists(_path))
                 {
-                    return Path.GetFullPath(_path);
+                    return _path;
                 }
             }
             return "";
